@@ -62,11 +62,11 @@ public class Tutorialing : MonoBehaviour {
 
 		// Only the key's presence is checked; the stored "1" is never read.
 		if (PlayerPrefs.HasKey ("TitleTutorial") == false) {
-			StartCoroutine (Tutorialtype0 ());
+			StartCoroutine (PlayTitleTutorial ());
 		}
 	}
 
-	private IEnumerator Tutorialtype0() {
+	private IEnumerator PlayTitleTutorial() {
 		// This collider stays on for the whole sequence and is switched off only in the final
 		// step.
 		gameObject.GetComponent<BoxCollider2D>().enabled = true;
@@ -185,11 +185,11 @@ public class Tutorialing : MonoBehaviour {
 
 	public void DressupTutorial() {
 		if (PlayerPrefs.HasKey ("DressUpTutorial") == false) {
-			StartCoroutine (Tutorialtype1 ());
+			StartCoroutine (PlayDressupTutorial ());
 		}
 	}
 
-	private IEnumerator Tutorialtype1() {
+	private IEnumerator PlayDressupTutorial() {
 
 		StampMG.SendMessage ("Reset");
 
@@ -317,12 +317,12 @@ public class Tutorialing : MonoBehaviour {
 
 	public void StampTutorial() {
 		if (PlayerPrefs.HasKey ("StampTutorial") == false) {
-			StartCoroutine (Tutorialtype2 ());
+			StartCoroutine (PlayStampTutorial ());
 
 		}
 	}
 
-	private IEnumerator Tutorialtype2() {
+	private IEnumerator PlayStampTutorial() {
 		gameObject.GetComponent<BoxCollider2D>().enabled = true;
 		StampScrollView.GetComponent<ScrollRect> ().enabled = false;
 		StampScrollbarHorizontal.GetComponent<Scrollbar> ().enabled = false;
@@ -443,12 +443,12 @@ public class Tutorialing : MonoBehaviour {
 
 	public void PhotoTutorial() {
 		if (PlayerPrefs.HasKey ("PhotoTutorial") == false) {
-			StartCoroutine (Tutorialtype3 ());
+			StartCoroutine (PlayPhotoTutorial ());
 
 		}
 	}
 
-	private IEnumerator Tutorialtype3() {
+	private IEnumerator PlayPhotoTutorial() {
 		// Sends Layertouch with -1 before the photo hints begin.
 		StampMG.SendMessage ("Layertouch",-1);
 		objTiyoko.SendMessage ("changetiyoko");
