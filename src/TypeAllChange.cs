@@ -55,11 +55,11 @@ public class TypeAllChange : MonoBehaviour {
 		// blurred.
 		objmaincamera.GetComponent<UnityStandardAssets.ImageEffects.MotionBlur> ().enabled = true;
 
-		StartCoroutine (BlureON ());
+		StartCoroutine (ChangeUnderBlur ());
 
 	}
 
-	private IEnumerator BlureON() {
+	private IEnumerator ChangeUnderBlur() {
 
 		// Any positive wait resumes on a later frame, so the blur is on for at least one frame
 		// before the parts change.
